@@ -7,6 +7,6 @@ public class TextLook : MonoBehaviour
     void Update()
     {
         // Looks at the point mirrored away from the camera, so the text reads unmirrored.
-        if(cam.transform) transform.LookAt(2 * transform.position - (cam.transform.position - transform.position));
+        if(cam.transform) transform.LookAt(transform.position - (cam.transform.position - transform.position));
     }
 }
