@@ -56,10 +56,7 @@ public class JobTests
     [Fact]
     public void HomeProgressFillsFromSavedProgressAndAdvances()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("current_level", 2);
-        PlayerPrefs.SetInt("current_sublevel", 3);
-        Launch(keepPrefs: true);
+        Launch(level: 2, sublevel: 3);
         Assert.Contains("home_progress: 0.67\nlevel_text: 2\nnext_level_text: 3\n", Show());
         Do("tap progress_button");
         Assert.Contains("home_progress: 0.00\nlevel_text: 3\nnext_level_text: 4\n", Show());
@@ -208,9 +205,7 @@ public class JobTests
         // Level 1's and level 2's templates hold all seven obstacle scripts between them.
         foreach (int sublevel in new[] { 1, 2 })
         {
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetInt("current_sublevel", sublevel);
-            course = Launch(keepPrefs: true);
+            course = Launch(sublevel: sublevel);
             var dangers = UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.name == "danger").Select(c => c.transform).ToArray();
             var before = dangers.Select(t => (t.localPosition, t.localEulerAngles, t.localScale)).ToArray();
             Do("frames 1");

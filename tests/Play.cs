@@ -13,8 +13,11 @@ static class Play
 {
     public static StringWriter Log;
 
-    /// <summary>Seeds Random, clears the saved progress unless kept, and launches; build may change the scene first.</summary>
-    public static Course Launch(bool keepPrefs = false, int seed = 1, Action<Course> build = null)
+    /// <summary>
+    /// Seeds Random, clears the saved progress unless kept, saves the level and sublevel given, and launches;
+    /// build may change the scene first.
+    /// </summary>
+    public static Course Launch(bool keepPrefs = false, int seed = 1, Action<Course> build = null, int level = 0, int sublevel = 0)
     {
         Engine.Reset();
         // Static state outlives a scene, as in Unity; a fresh launch starts it empty.
@@ -23,6 +26,8 @@ static class Play
         ADManager.isExistExitPanel = false;
         Application.platform = RuntimePlatform.Android;
         if (!keepPrefs) PlayerPrefs.DeleteAll();
+        if (level > 0) PlayerPrefs.SetInt("current_level", level);
+        if (sublevel > 0) PlayerPrefs.SetInt("current_sublevel", sublevel);
         UnityEngine.Random.InitState(seed);
         Console.SetError(Log = new StringWriter());
         if (build == null) return Program.Launch();

@@ -22,9 +22,7 @@ public class RuleTests
     [Fact]
     public void EndBarFillsTheThirdSublevelAndWrapsToTheNextLevel()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("current_sublevel", 3);
-        var course = Launch(keepPrefs: true);
+        var course = Launch(sublevel: 3);
         var bar = course.endProgressBar;
         course.victoryPage.Present();
         bar.Show();
@@ -39,10 +37,7 @@ public class RuleTests
     [Fact]
     public void TitleShowsTheRunningLevelNumber()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("current_level", 3);
-        PlayerPrefs.SetInt("current_sublevel", 2);
-        Launch(keepPrefs: true);
+        Launch(level: 3, sublevel: 2);
         Do("tap start_button");
         Assert.Contains("level_title: 关卡 8", Show());
     }
@@ -53,9 +48,7 @@ public class RuleTests
         var templates = new HashSet<string>();
         for (int seed = 1; seed <= 8; seed++)
         {
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetInt("current_level", 2);
-            var course = Launch(keepPrefs: true, seed: seed);
+            var course = Launch(seed: seed, level: 2);
             templates.Add(course.level.name);
             Assert.Equal(course.floorColors[1], course.floorMats[0].color);
             Assert.Equal(course.dangerColors[1], course.dangerMat.color);
