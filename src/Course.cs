@@ -167,7 +167,7 @@ public class Course : MonoBehaviour
 				preGameGoText.gameObject.SetActive(true);
 				yield return ZoomIn(preGameGoText.transform, 0.5f, 1f, 0.2f, Tools.Flavor.COS);
 				yield return new WaitForSeconds(0.25f);
-				StartCoroutine(ZoomIn(preGameGoText.transform, 1f, 0.9f, 0.75f, Tools.Flavor.COS));
+				StartCoroutine(ZoomOut(preGameGoText.transform, 0.9f, 0.75f, Tools.Flavor.COS));
 				yield return new WaitForSeconds(0.5f);
 				yield return FadeOut(preGameGoText, 1f, 0f, 0.25f, Tools.Flavor.COS);
 			}
@@ -212,7 +212,7 @@ public class Course : MonoBehaviour
 		winText.gameObject.SetActive(true);
 		yield return ZoomIn(winText.transform, 0.6f, 1f, 0.1f, Tools.Flavor.COS);
 		yield return new WaitForSeconds(0.25f);
-		StartCoroutine(ZoomIn(winText.transform, 1f, 0.9f, 0.75f, Tools.Flavor.SMOOTH));
+		StartCoroutine(ZoomOut(winText.transform, 0.9f, 0.75f, Tools.Flavor.SMOOTH));
 		yield return FadeOut(winText, 1f, 0f, 0.75f, Tools.Flavor.SMOOTH);
 	}
 

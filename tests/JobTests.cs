@@ -242,6 +242,8 @@ public class JobTests
         Do("frames 300");
         Assert.Equal(180f, course.cam.transform.eulerAngles.y, 0);
         Assert.Equal("victory_page", Page.pageStack.Peek().name);
+        // The faded win text is back at full size for the next win.
+        Assert.Equal(Vector3.one, course.winText.transform.localScale);
         Assert.Equal(1f / 3f, course.endProgressBar.slider.value, 3);
         Assert.True(course.endProgressBar.triangles[0].gameObject.activeSelf);
         Assert.NotNull(Find("next_button"));
@@ -275,6 +277,9 @@ public class JobTests
         Assert.NotNull(Find("go_text"));
         Assert.Null(Find("tutorial_hint"));
         Assert.True(course.raceActive);
+        // The faded go text is back at full size for the next level.
+        Do("frames 120");
+        Assert.Equal(Vector3.one, course.preGameGoText.transform.localScale);
     }
 
     [Fact]
