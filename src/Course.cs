@@ -141,7 +141,7 @@ public class Course : MonoBehaviour
 		// Order matters: the title slides in, the camera zooms, then the race starts, and only
 		// after that does the "go" text play, so it overlaps running.
 		IEnumerator slideTitleIn () {
-			yield return FadeAll(preGameLevelTitleText.transform, preGameLevelTitleTextPath, 1f, Tools.Flavor.SIN);
+			yield return MoveAndScale(preGameLevelTitleText.transform, preGameLevelTitleTextPath, 1f, Tools.Flavor.SIN);
 			StartCoroutine(ZoomOut(preGameLevelTitleText.transform, 0.3f, 0.2f, Tools.Flavor.COS));
 			yield return new WaitForSeconds(0.1f);
 			// zoom cam in
@@ -202,11 +202,11 @@ public class Course : MonoBehaviour
 		Broker.Emit("player_player_finish");
 		winText.text = "胜利!\n#" + finishOrder.Count;
 		finishNumberText.text = "#" + finishOrder.Count;
-		StartCoroutine(bg());
-		StartCoroutine(bh());
+		StartCoroutine(ShowWinText());
+		StartCoroutine(MoveVictoryCam());
 	}
 
-	IEnumerator bg () {
+	IEnumerator ShowWinText () {
 		Debug.Log("胜利");
 		ADManager.Instance.OpenAd("level_win");
 		winText.gameObject.SetActive(true);
@@ -220,7 +220,7 @@ public class Course : MonoBehaviour
 	/// Two-stage victory camera: first a 1.5 s drop and tilt towards the finish line, then a 2.5 s
 	/// swing to face back down the course.
 	/// </summary>
-	IEnumerator bh () {
+	IEnumerator MoveVictoryCam () {
 		Vector3 startPos = cam.transform.position;
 		Vector3 endPos = startPos;
 		endPos.z = finishLine.transform.position.z - 2f;
@@ -286,7 +286,7 @@ public class Course : MonoBehaviour
 	/// Moves and scales obj from path[0] to path[1]; path needs at least two entries. It snaps to
 	/// the end values so a frame overshoot leaves no drift.
 	/// </summary>
-	IEnumerator FadeAll (Transform obj, Transform[] path, float dur, Tools.Flavor flavor) {
+	IEnumerator MoveAndScale (Transform obj, Transform[] path, float dur, Tools.Flavor flavor) {
 		Vector3 startPos = path[0].position;
 		Vector3 startScale = path[0].localScale;
 		Vector3 endPos = path[1].position;
