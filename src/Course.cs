@@ -461,16 +461,16 @@ public class Course : MonoBehaviour
 		Level levelComp = level.GetComponent<Level>();
 		// Lines up the new level's start span with the fixed start piece, then moves the end piece
 		// to meet the level's end span, so the parts join without gaps.
-		Vector3 finishLineZeroScale = level.transform.position - levelComp.span[0].transform.position;
+		Vector3 levelFromSpanStart = level.transform.position - levelComp.span[0].transform.position;
 		Vector3 startFinishSpanDiff = startSpan[1].transform.position - startObject.transform.position;
-		Vector3 synthesizedStart = startObject.transform.position + startFinishSpanDiff + finishLineZeroScale;
+		Vector3 synthesizedStart = startObject.transform.position + startFinishSpanDiff + levelFromSpanStart;
 		level.transform.position = synthesizedStart;
 		
 		level.SetActive(true);
 
-		Vector3 finishLineOneScale = levelComp.span[1].transform.position - level.transform.position;
+		Vector3 spanEndFromLevel = levelComp.span[1].transform.position - level.transform.position;
 		Vector3 endSpanDiff = endObject.transform.position - endSpan[0].transform.position;
-		Vector3 synthesizedEnd = level.transform.position + finishLineOneScale + endSpanDiff;
+		Vector3 synthesizedEnd = level.transform.position + spanEndFromLevel + endSpanDiff;
 		endObject.transform.position = synthesizedEnd;
 		
 		levelObj.SetActive(false);
