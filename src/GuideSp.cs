@@ -16,7 +16,7 @@ public class GuideSp : MonoBehaviour
     }
 
     public UnityEngine.UI.Image imgGuide;
-	bool isFisrtEnter;
+	bool isFirstEnter;
 	private void Awake()
     {
 		_instance = this;

@@ -25,7 +25,7 @@ public static class Saver
         PlayerPrefs.SetInt(key, value);
     }
 
-    public static void SetFlaot(string key, float value)
+    public static void SetFloat(string key, float value)
     {
         PlayerPrefs.SetFloat(key, value);
     }
