@@ -123,8 +123,6 @@ public class Course : MonoBehaviour
 		titleSceneObject.SetActive(false);
 		gameSceneObject.SetActive(true);
 		preGamePage.SetActive(true);
-		var levelNum = Saver.GetInt("current_level", 1);
-		var sublevelNum = Saver.GetInt("current_sublevel", 1);
 		// Shows the running level number from GetTotalLevelNum, e.g. level 2 sublevel 3 shows 6.
 		preGameLevelTitleText.text = "关卡 " + GetTotalLevelNum();
 		preGameLevelTitleText.gameObject.SetActive(true);
@@ -233,12 +231,9 @@ public class Course : MonoBehaviour
 
 		while (time < dur) {
 			time += Time.deltaTime;
-			float tempPerc = Tools.Juice(time / dur, Tools.Flavor.LINEAR);
-			float percLeft = Tools.Juice(time / dur, Tools.Flavor.LINEAR);
-			Vector3 tempPos = Vector3.Lerp(startPos, endPos, tempPerc);
-			cam.transform.position = tempPos;
-			Vector3 synthEulerAngles = Vector3.Lerp(startEulerAngles, endEulerAngles, percLeft);
-			cam.transform.eulerAngles = synthEulerAngles;
+			float perc = Tools.Juice(time / dur, Tools.Flavor.LINEAR);
+			cam.transform.position = Vector3.Lerp(startPos, endPos, perc);
+			cam.transform.eulerAngles = Vector3.Lerp(startEulerAngles, endEulerAngles, perc);
 			yield return new WaitForEndOfFrame();
 		}
 
@@ -262,22 +257,19 @@ public class Course : MonoBehaviour
 		bool endScreenTriggered = false;
 		while (time < dur) {
 			time += Time.deltaTime;
-			float tempPerc = Tools.Juice(time / dur, Tools.Flavor.SIN);
-			float percLeft = Tools.Juice(time / dur, Tools.Flavor.SIN);
+			float perc = Tools.Juice(time / dur, Tools.Flavor.SIN);
 
 			// The victory page appears once, near the end of the swing at 90%, so it fades in over
 			// moving scenery.
-			if (!endScreenTriggered && percLeft > 0.9f) {
+			if (!endScreenTriggered && perc > 0.9f) {
 				endScreenTriggered = true;
 				victoryPage.Present();
 				endProgressBar.Show();
 				preGamePage.SetActive(false);
 			}
 
-			Vector3 tempPos = Vector3.Lerp(nextPos, lastPos, tempPerc);
-			cam.transform.position = tempPos;
-			Vector3 synthEulerAngles = Vector3.Lerp(nextEulerAngles, lastEulerAngles, percLeft);
-			cam.transform.eulerAngles = synthEulerAngles;
+			cam.transform.position = Vector3.Lerp(nextPos, lastPos, perc);
+			cam.transform.eulerAngles = Vector3.Lerp(nextEulerAngles, lastEulerAngles, perc);
 			yield return new WaitForEndOfFrame();
 		}
 	}

@@ -85,8 +85,7 @@ public class Player : MonoBehaviour
         {
             time += Time.deltaTime;
             float perc = Tools.Juice(time / dur, flavor);
-            Vector3 v = Vector3.Lerp(startScale, endScale, perc);
-            obj.localScale = v;
+            obj.localScale = Vector3.Lerp(startScale, endScale, perc);
             yield return new WaitForEndOfFrame();
         }
         obj.localScale = endScale;

@@ -16,10 +16,8 @@ public class Puncher : MonoBehaviour
         // Phase runs 0 to 0.6, and SMOOTH(0.6) is 0.648, so X travels from startX to about 0.648 ×
         // maxPos.
         float perc = Tools.Juice(Mathf.PingPong(Time.time * timeScalar, .6f), Tools.Flavor.SMOOTH); // 0.6 reps, optimal offset!
-        float minX = 0, maxX = maxPos;
-        float a = minX + perc * (maxX - minX);
         Vector3 v = transform.localPosition;
-        v.x = startX + a;
+        v.x = startX + perc * maxPos;
         transform.localPosition = v;
     }
 }
