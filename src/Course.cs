@@ -373,7 +373,7 @@ public class Course : MonoBehaviour
 	public void Make () {
 		this.players = new Player[6];
 		for (int i = 0; i < 6; i++) {
-			var playerObj = Instantiate(playerTemplate) as GameObject;
+			var playerObj = Instantiate(playerTemplate);
 			players[i] = playerObj.GetComponent<Player>();
 		}
 		playerTemplate.SetActive(false);
@@ -446,7 +446,7 @@ public class Course : MonoBehaviour
 		if (level) {
 			Destroy(level);
 		}
-		level = Instantiate(levelObj) as GameObject;
+		level = Instantiate(levelObj);
 		
 		level.SetActive(true);
 
